@@ -12,6 +12,7 @@ public class EmailSubscriber : MonoBehaviour
 	public Button subscribeButton;
 	public GameObject alertImage;
 	public Text alertText;
+	public string serverUrl = "https://parseapi.back4app.com";
 
 	public void OnClickSubscribeButton()
 	{
@@ -29,7 +30,7 @@ public class EmailSubscriber : MonoBehaviour
 	private IEnumerator Subscribe(string email)
 	{
 		string whereJson = "{\"email\":\"" + EscapeJson(email) + "\"}";
-		var www = UnityWebRequest.Get("https://parseapi.back4app.com/classes/newsletter?where=" + WWW.EscapeURL(whereJson));
+		var www = UnityWebRequest.Get(serverUrl + "/classes/newsletter?where=" + WWW.EscapeURL(whereJson));
 		www.SetRequestHeader("X-Parse-Application-Id", "YOUR_PARSE_APPLICATION_ID");
 		www.SetRequestHeader("X-Parse-REST-API-Key", "YOUR_PARSE_REST_API_KEY");
 		www.SetRequestHeader("Content-Type", "application/json");
@@ -47,7 +48,7 @@ public class EmailSubscriber : MonoBehaviour
 			{
 				string postData = "{\"email\":\"" + EscapeJson(email) + "\" ,\"type\":\"ForgottenWarrior\"}";
 
-				var postWww = new UnityWebRequest("https://parseapi.back4app.com/classes/newsletter", "POST");
+				var postWww = new UnityWebRequest(serverUrl + "/classes/newsletter", "POST");
 				postWww.SetRequestHeader("X-Parse-Application-Id", "YOUR_PARSE_APPLICATION_ID");
 				postWww.SetRequestHeader("X-Parse-REST-API-Key", "YOUR_PARSE_REST_API_KEY");
 				postWww.SetRequestHeader("Content-Type", "application/json");

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Purchaser : MonoBehaviour
+{
+	public const string productIDRemoveAds = "remove_ads";
+}
