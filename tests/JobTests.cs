@@ -83,6 +83,8 @@ public class JobTests : Play
 			Do("wait 0.5");
 		Assert.True(HP.HP < 100);
 		Assert.True(GameObject.Find("Level1/Enemy").transform.position.x > 6);
+		Do("wait 2");
+		Assert.True(HP.HP <= 80);
 	}
 
 	[Fact]
@@ -193,10 +195,10 @@ public class JobTests : Play
 	{
 		NewGame();
 		Do("press " + Controls + "Right");
-		Assert.StartsWith("panels: PausePanel", Do("click Canvas/HUDPanel/Pause", "wait 1"));
-		float x = Hero.transform.position.x;
+		Assert.StartsWith("panels: PausePanel", Do("click Canvas/HUDPanel/Pause"));
+		float x = Hero.transform.position.x, fire = GameObject.Find("Level1/Fire").transform.position.x;
 		Do("wait 1");
-		Assert.Equal(x, Hero.transform.position.x);
+		Assert.Equal(new[] { x, fire }, new[] { Hero.transform.position.x, GameObject.Find("Level1/Fire").transform.position.x });
 		Assert.StartsWith("panels: HUDPanel", Do("click Canvas/PausePanel/Resume", "wait 1"));
 		Assert.True(Hero.transform.position.x > x + 1);
 	}
