@@ -124,13 +124,13 @@ public class JobTests : Play
 	public void ChestGivesItsRewardWithANoticeOnce()
 	{
 		NewGame();
-		int coins = Get<CoinManager>("Canvas/HUDPanel/Coin").Coin;
+		int coins = Coins.Coin;
 		int potions = Get<HPItemController>("Canvas/HUDPanel/HPItemButton").HPItem + Get<MPItemController>("Canvas/HUDPanel/MPItemButton").MPItem;
 		Place("Hero", 12);
 		Assert.Contains("NotifyText: ", Do("wait 0.1"));
 		Assert.Equal(0, Time.timeScale);
 		Do("click Canvas/DialoguePanel/BottomBar/OKButton");
-		int gain = Get<CoinManager>("Canvas/HUDPanel/Coin").Coin - coins;
+		int gain = Coins.Coin - coins;
 		int potionGain = Get<HPItemController>("Canvas/HUDPanel/HPItemButton").HPItem + Get<MPItemController>("Canvas/HUDPanel/MPItemButton").MPItem - potions;
 		Assert.True(potionGain == 1 && gain == 0 || potionGain == 0 && gain >= 20 && gain <= 28 && gain % 2 == 0);
 		Place("Hero", 11);
@@ -161,7 +161,7 @@ public class JobTests : Play
 		MP.MP = 30;
 		Do("click Canvas/HUDPanel/MPItemButton");
 		Assert.Equal(70, MP.MP);
-		Get<CoinManager>("Canvas/HUDPanel/Coin").SaveBoughtCoin(50);
+		Coins.SaveBoughtCoin(50);
 		Do("click Canvas/HUDPanel/Pause", "click Canvas/PausePanel/Home");
 		Assert.Contains("Coin: 70", NewGame());
 	}
@@ -172,12 +172,12 @@ public class JobTests : Play
 		NewGame();
 		HP.HP = 10;
 		MP.MP = 30;
-		Get<CoinManager>("Canvas/HUDPanel/Coin").Coin = 50;
+		Coins.Coin = 50;
 		Do("click Canvas/HUDPanel/HPItemButton");
 		Place("Hero", 18);
 		Do("wait 0.1");
 		Assert.Equal(2, PlayerPrefs.GetInt("level_number"));
-		Assert.Equal(new[] { 50, 30, 50, 0 }, new[] { HP.HP, MP.MP, Get<CoinManager>("Canvas/HUDPanel/Coin").Coin, Get<HPItemController>("Canvas/HUDPanel/HPItemButton").HPItem });
+		Assert.Equal(new[] { 50, 30, 50, 0 }, new[] { HP.HP, MP.MP, Coins.Coin, Get<HPItemController>("Canvas/HUDPanel/HPItemButton").HPItem });
 		HP.HP = 5;
 		Place("Hero", 18);
 		Do("wait 0.1");

@@ -29,6 +29,7 @@ public abstract class Play
 	protected static GameObject Hero => GameObject.Find("Hero");
 	protected static HPManager HP => Get<HPManager>("Canvas/HUDPanel/HP");
 	protected static MPManager MP => Get<MPManager>("Canvas/HUDPanel/MP");
+	protected static CoinManager Coins => Get<CoinManager>("Canvas/HUDPanel/Coin");
 
 	protected static void Place(string path, float x, float y = 0) => GameObject.Find(path).transform.position = new Vector3(x, y, 0);
 }

@@ -20,7 +20,7 @@ public class RuleTests : Play
 	public void CoinsNeverFallBelowZero()
 	{
 		NewGame();
-		Get<CoinManager>("Canvas/HUDPanel/Coin").Coin = -5;
+		Coins.Coin = -5;
 		Assert.Contains("Coin: 0", Game.Show());
 	}
 
