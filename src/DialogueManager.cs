@@ -126,6 +126,7 @@ public class DialogueManager : MonoBehaviour {
 
 	public void ShowNotify(NotifyType nType, int qty = 0)
 	{
+		callback = null;
 		Time.timeScale = 0;
 		skipButton.SetActive (false);
 		hpImage.SetActive(false);

@@ -67,8 +67,10 @@ public class EnemyController : MonoBehaviour {
 			{
 				if ((isFaceRight && limit == "right") || (!isFaceRight && limit == "left")) {
 					
-					Think ();
-					Invoke ("NextMove", Random.Range (sleepTimeRange1, sleepTimeRange2));
+					if (!isThinking) {
+						Think ();
+						Invoke ("NextMove", Random.Range (sleepTimeRange1, sleepTimeRange2));
+					}
 					
 				} else {
 

@@ -102,6 +102,17 @@ public class JobTests : Play
 	}
 
 	[Fact]
+	public void EnemyHeldAtTheWallBySeeingTheHeroWaitsOnOneThought()
+	{
+		NewGame();
+		for (int i = 0; i < 60 && GameObject.Find("Level1/Enemy").transform.position.x > 2; i++)
+			Do("wait 0.5");
+		Do("wait 4");
+		Assert.InRange(GameObject.Find("Level1/Enemy").transform.position.x, 1.5f, 2);
+		Assert.Single(EngineHost.invokes, i => i.method == "NextMove");
+	}
+
+	[Fact]
 	public void EnemyFallingUndergroundDies()
 	{
 		NewGame();
@@ -124,6 +135,9 @@ public class JobTests : Play
 	public void ChestGivesItsRewardWithANoticeOnce()
 	{
 		NewGame();
+		int storyEnds = 0;
+		DialogueManager.instance.ShowDialogue(1, () => storyEnds++);
+		Do("click Canvas/DialoguePanel/Bg/SkipButton");
 		int coins = Coins.Coin;
 		int potions = Get<HPItemController>("Canvas/HUDPanel/HPItemButton").HPItem + Get<MPItemController>("Canvas/HUDPanel/MPItemButton").MPItem;
 		Place("Hero", 12);
@@ -138,6 +152,7 @@ public class JobTests : Play
 		Place("Hero", 12);
 		Assert.DoesNotContain("NotifyText", Do("wait 0.1"));
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(1, storyEnds);
 	}
 
 	[Fact]
