@@ -12,8 +12,8 @@ public class HPMPFiller : MonoBehaviour
 	}
 
 	void Start() {
-		hpManager.HP = 100;
-		mpManager.MP = 100;
+		hpManager.HP = HPManager.maxHP;
+		mpManager.MP = MPManager.maxMP;
 	}
 
 }

@@ -25,7 +25,7 @@ public class HPManager : MonoBehaviour
 	}
 
 	private void RefreshHPProgress() {
-		hpProgress.sizeDelta = new Vector2 (hp / 100f * maxWidth, hpProgress.sizeDelta.y);
+		hpProgress.sizeDelta = new Vector2 ((float)hp / maxHP * maxWidth, hpProgress.sizeDelta.y);
 	}
 
 	public int HP {

@@ -18,14 +18,14 @@ public class HomeController : MonoBehaviour
 
     public void OnClickStartGameButton()
     {
-        PlayerPrefs.DeleteKey("level_number");
-        PlayerPrefs.DeleteKey("story_index");
-        PlayerPrefs.DeleteKey("weapon");
-        PlayerPrefs.DeleteKey("key_coin");
-        PlayerPrefs.DeleteKey("key_hp");
-        PlayerPrefs.DeleteKey("key_mp");
-        PlayerPrefs.DeleteKey("key_hp_item");
-        PlayerPrefs.DeleteKey("key_mp_item");
+        PlayerPrefs.DeleteKey(LevelManager.keyLevelNumber);
+        PlayerPrefs.DeleteKey(LevelManager.keyStoryIndex);
+        PlayerPrefs.DeleteKey(HeroController.keyWeapon);
+        PlayerPrefs.DeleteKey(CoinManager.keyCoin);
+        PlayerPrefs.DeleteKey(HPManager.keyHP);
+        PlayerPrefs.DeleteKey(MPManager.keyMP);
+        PlayerPrefs.DeleteKey(HPItemController.keyHPItem);
+        PlayerPrefs.DeleteKey(MPItemController.keyMPItem);
         GameManager.instance.StartGame();
     }
 

@@ -136,22 +136,22 @@ public class JoyStickController : MonoBehaviour
     {
         switch (lastPressed)
         {
-            case "left":
+            case LEFT:
                 heroController.LeftUp();
                 break;
-            case "left_top":
+            case LEFT_TOP:
                 heroController.LeftTopUp();
                 break;
-            case "right":
+            case RIGHT:
                 heroController.RightUp();
                 break;
-            case "right_top":
+            case RIGHT_TOP:
                 heroController.RightTopUp();
                 break;
-            case "top":
+            case TOP:
                 heroController.TopUp();
                 break;
-            case "bottom":
+            case BOTTOM:
                 heroController.BottomUp();
                 break;
         }

@@ -21,7 +21,7 @@ public class MPManager : MonoBehaviour
 	}
 
 	private void RefreshMPProgress() {
-		mpProgress.sizeDelta = new Vector2 (mp / 100f * maxWidth, mpProgress.sizeDelta.y);
+		mpProgress.sizeDelta = new Vector2 ((float)mp / maxMP * maxWidth, mpProgress.sizeDelta.y);
 	}
 
 	public int MP {
