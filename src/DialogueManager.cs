@@ -114,10 +114,10 @@ public class DialogueManager : MonoBehaviour {
 
 	private void ShowDialogueText(Text currentText)
 	{
-		currentText.text = dialogues[dialogueIndex][characterIndex].Messeges[msgIndex];
+		currentText.text = dialogues[dialogueIndex][characterIndex].Messages[msgIndex];
 		
 		msgIndex++;
-		if (msgIndex >= dialogues[dialogueIndex][characterIndex].Messeges.Length)
+		if (msgIndex >= dialogues[dialogueIndex][characterIndex].Messages.Length)
 		{
 			msgIndex = 0;
 			characterIndex++;
@@ -184,15 +184,15 @@ public class DialogueManager : MonoBehaviour {
 	private class Dialogue
 	{
 		private string character;
-		private string[] messeges;
+		private string[] messages;
 
 		public Dialogue(string characterName, string[] msgs)
 		{
 			character = characterName;
-			messeges = msgs;
+			messages = msgs;
 		}
 
 		public string Character { get { return character; } }
-		public string[] Messeges { get { return messeges; } }
+		public string[] Messages { get { return messages; } }
 	}
 }

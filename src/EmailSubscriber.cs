@@ -98,8 +98,7 @@ public class EmailSubscriber : MonoBehaviour
 	
 	internal static bool IsValidEmail(string email)
 	{
-		bool isValid = ValidEmailRegex.IsMatch(email);
-		return isValid;
+		return ValidEmailRegex.IsMatch(email);
 	}
 
 	private static Regex ValidEmailRegex = CreateValidEmailRegex();

@@ -273,12 +273,12 @@ public class EnemyController : MonoBehaviour {
 		theScale.x = -1;
 		transform.localScale = theScale;
 
-		float hpBackLocalSclaeX = hpBack.transform.localScale.x;
-		if (hpBackLocalSclaeX < 0)
+		float hpBackLocalScaleX = hpBack.transform.localScale.x;
+		if (hpBackLocalScaleX < 0)
 		{
-			hpBackLocalSclaeX = hpBackLocalSclaeX * -1;
+			hpBackLocalScaleX = hpBackLocalScaleX * -1;
 		}
-		hpBack.transform.localScale = new Vector3(hpBackLocalSclaeX, hpBack.transform.localScale.y, hpBack.transform.localScale.z);
+		hpBack.transform.localScale = new Vector3(hpBackLocalScaleX, hpBack.transform.localScale.y, hpBack.transform.localScale.z);
 	}
 	
 	private void TurnRight()
@@ -288,12 +288,12 @@ public class EnemyController : MonoBehaviour {
 		theScale.x = 1;
 		transform.localScale = theScale;
 		
-		float hpBackLocalSclaeX = hpBack.transform.localScale.x;
-		if (hpBackLocalSclaeX > 0)
+		float hpBackLocalScaleX = hpBack.transform.localScale.x;
+		if (hpBackLocalScaleX > 0)
 		{
-			hpBackLocalSclaeX = hpBackLocalSclaeX * -1;
+			hpBackLocalScaleX = hpBackLocalScaleX * -1;
 		}
-		hpBack.transform.localScale = new Vector3(hpBackLocalSclaeX, hpBack.transform.localScale.y, hpBack.transform.localScale.z);
+		hpBack.transform.localScale = new Vector3(hpBackLocalScaleX, hpBack.transform.localScale.y, hpBack.transform.localScale.z);
 	}
 
 	void OnCollisionEnter2D(Collision2D coll) {
@@ -384,12 +384,12 @@ public class EnemyController : MonoBehaviour {
 			StartCoroutine ("WaitingDelay");
 		}
 
-		float position = 21;
+		float maxScaleX = 21;
 		currentHp = currentHp - attackRate;
 		if (currentHp > 0) {
 			hpBack.SetActive (true);
-			hpProgress.transform.localScale = new Vector2 (position / (hp / currentHp), hpProgress.transform.localScale.y);
-			hpProgress.transform.localPosition = new Vector3((position - hpProgress.transform.localScale.x) / 100, hpProgress.transform.localPosition.y, hpProgress.transform.localPosition.z);
+			hpProgress.transform.localScale = new Vector2 (maxScaleX / (hp / currentHp), hpProgress.transform.localScale.y);
+			hpProgress.transform.localPosition = new Vector3((maxScaleX - hpProgress.transform.localScale.x) / 100, hpProgress.transform.localPosition.y, hpProgress.transform.localPosition.z);
 			Invoke ("Disable", 0.5f);
 			eff.Enable (transform, other.transform.parent);
 		} else {

@@ -21,7 +21,7 @@ public class FireController : MonoBehaviour
     void Update()
     {
 
-        //movsement
+        //movement
 
         if (isToRight)
         {
