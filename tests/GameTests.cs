@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class JobTests : Play
+public class GameTests : Play
 {
 	[Fact]
 	public void NewGameTellsTheStoryAndContinueStartsTheSavedLevel()
