@@ -140,8 +140,7 @@ public class EnemyController : MonoBehaviour {
 	void Think()
 	{
 		isThinking = true;
-		int thinkIndex = Random.Range (0, 4);
-		switch (thinkIndex) {
+		switch (Random.Range (0, 4)) {
 		case 0:
 			animator.SetTrigger("BubbleExclamation");
 			break;
